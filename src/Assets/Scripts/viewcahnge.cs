@@ -119,6 +119,7 @@ public class viewcahnge : MonoBehaviour {
         room[RoomView].transform.position = view_corridor.transform.position;
         view_corridor.transform.position = nPos;
         RoomNum = 0;
+        RoomView = 0;
         room = null;
     }
     void roomchange(string direction)
