@@ -47,7 +47,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds, float dt = 1f / 30f)
 		{
-			for (float t = 0; t < seconds; t += dt) Frame(dt);
+			for (int n = (int)Math.Round(seconds / dt); n > 0; n--) Frame(dt);
 		}
 
 		internal static void Resume(MonoBehaviour owner, IEnumerator routine)
