@@ -293,4 +293,122 @@ public class StageTests : Play
 		Stage("bloomSuccess");
 		Assert.Equal("clear", Saved("st8"));
 	}
+
+	[Fact]
+	public void Stage9_ThreeSandsClear()
+	{
+		var s = Load<stage9>("st9", s => {
+			(s.closeBag, s.openBag) = (Obj("closeBag"), Scenes.Off(Obj("openBag")));
+			Scenes.Close("hourglass");
+			s.clocks = Btns("clock", 3);
+			(s.shortArms, s.longArms) = (Objs("short", 3), Objs("long", 3));
+			(s.shortArmPos, s.correctTime) = (new float[3], new[] { -30f, -60f, -90f });
+			s.march = Scenes.Obj("march", 100, 800, -1, Button);
+			s.marchBoard = Obj("marchBoard");
+			Scenes.Item("handkerchief");
+			(s.tears, s.tearsfade) = (Btn("tears"), Btn("tearsfade"));
+			s.sands = Btns("sand", 4);
+			s.sandsBox = Btns("sandsBox", 4);
+			s.clearFlgs = new bool[3];
+		});
+		Stage("bagOpen");
+		Assert.True(s.openBag.activeSelf && !s.closeBag.activeSelf);
+		Stage("tapClock", "clock1");
+		Assert.Equal(0f, s.shortArmPos[0]);
+		Stage("baghourglassTap");
+		Assert.Equal(320f, GameObject.Find("hourglass_up").transform.position.x);
+		Stage("getHourglass");
+		foreach (var (clock, taps) in new[] { ("clock1", 1), ("clock2", 2), ("clock3", 3) })
+			for (int i = 0; i < taps; i++) { Stage("tapClock", clock); Engine.Run(0.7f); }
+		Assert.Equal(-90f, s.shortArmPos[2]);
+		Assert.Equal(270f, s.shortArms[2].transform.eulerAngles.z, 1);
+		Assert.Equal(new[] { true, false, false }, s.clearFlgs);
+		Assert.False(On(s.clocks[0]));
+		Engine.Run(0.7f);
+		Assert.True(s.sandsBox[1].activeSelf && !s.sandsBox[0].activeSelf);
+
+		Stage("wipeTears");
+		Assert.True(s.tears.activeSelf);
+		Take("handkerchief");
+		Stage("wipeTears");
+		Engine.Run(1.4f);
+		Assert.False(s.tears.activeSelf);
+		Assert.True(s.sandsBox[2].activeSelf);
+
+		Input.touches = new[] { new Touch { position = new Vector2(100, 800), phase = TouchPhase.Began } };
+		Engine.Frame();
+		Input.touches = new[] { new Touch { position = new Vector2(200, 800), phase = TouchPhase.Ended } };
+		Engine.Frame();
+		Input.touches = new Touch[0];
+		Assert.True(s.marchFlg);
+		Assert.False(s.marchBoard.activeSelf);
+		Stage("clearCheak");
+		Assert.Equal("", Saved("st9"));
+		Engine.Run(1.5f);
+		Assert.True(s.sandsBox[3].activeSelf);
+		Stage("clearCheak");
+		Assert.Equal("clear", Saved("st9"));
+	}
+
+	[Fact]
+	public void Stage10_ThreeFlagsTheLostBearAndTheTalkLeadToTheEnding()
+	{
+		var s = Load<stage10>("st10", s => {
+			s.sister = Obj("sister");
+			s.clearFlgs = new bool[3];
+			Scenes.Item("cutter");
+			(s.cutterBody, s.cutterTip) = (Btn("cutterBody", false), Scenes.Off(Obj("cutterTip")));
+			(s.cBox, s.oBox, s.brc) = (Obj("cBox"), Scenes.Off(Obj("oBox")), new[] { Obj("brc1"), Scenes.Off(Obj("brc2")), Scenes.Off(Obj("brc3")) });
+			s.obc = new[] { Btn("obc1"), Btn("obc2", false) };
+			s.bear = Scenes.Close("bear");
+			s.closebtn = Btn("closebtn");
+			s.tresureBear = Obj("tresureBear", typeof(MeshRenderer), typeof(tk2dButton));
+			s.btext = Btns("btext", 7);
+			(s.bTextStae, s.correctText) = (new[] { 1, 1, 1, 1, 1, 1, 10 }, new[] { 2f, 1, 1, 1, 1, 1, 1 });
+			(s.brother, s.brotherfadeSprite) = (Btn("brother"), Sprite("brotherFade"));
+			s.books = Btns("book", 5);
+			(s.book3Fade, s.book3FadeSprite) = (Btn("book3Fade"), Sprite("book3FadeSprite"));
+			(s.bookName, s.correctBook) = (new string[5], new[] { "book2", "book1", "book3", "book4", "book5" });
+			s.gymnasium_up = Scenes.Obj("gymnasium_up", 4000, 480);
+			(s.door, s.door2) = (Btn("door"), Scenes.Obj("door2", 0, 0, 0, typeof(BoxCollider)));
+		});
+		var selif = Scenes.Selif.GetComponent<selifmanager>();
+		Engine.Run(1.5f);
+		Assert.Null(selif.selif.text);
+		Stage("openDoor2");
+		Engine.Run(1.1f);
+		Assert.Equal(320f, s.gymnasium_up.transform.position.x);
+		Assert.Equal(0f, s.door2.transform.localPosition.x);
+
+		Stage("cutterTipOn");
+		Take("cutter");
+		for (int i = 0; i < 3; i++) Stage("boxOpen");
+		Assert.True(s.oBox.activeSelf && !s.cBox.activeSelf);
+		Stage("bearGet");
+		Stage("bearGet");
+		Assert.Equal(320f, s.bear.transform.position.x);
+		Assert.True(s.tresureBear.GetComponent<MeshRenderer>().enabled);
+		Stage("bearFade");
+		Engine.Run(2.1f);
+		Assert.Equal(new[] { true, false, false }, s.clearFlgs);
+
+		Stage("inputText", "key1");
+		Stage("inputText", "key7");
+		Assert.Equal("st10_boardtext_1", s.btext[6].GetComponent<tk2dSprite>().spriteName);
+		Engine.Run(0.7f);
+		Assert.True(s.clearFlgs[1] && s.brother.GetComponent<MeshRenderer>().enabled);
+
+		Stage("moveBook", "book1");
+		Stage("moveBook", "book2");
+		Assert.Equal(s.correctBook, s.bookName);
+		Engine.Run(1.1f);
+		Assert.False(s.sister.activeSelf);
+		Assert.True(On(s.door));
+		Assert.Equal("妹がなくしたクマだ……。", selif.selif.text);
+		Send(Scenes.Selif, "selifClose");
+		Stage("talk");
+		Assert.Equal(3, Scenes.Talk().Count);
+		Assert.Equal("clear", Saved("st10"));
+		Assert.Equal("ed", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
 }
