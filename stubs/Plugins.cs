@@ -34,7 +34,7 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 
 public static class GrowthPush
 {
-	public enum Environment { Unknown, Development, Production }
+	public enum Environment { Development, Production }
 	public static void Initialize(int applicationId, string secret, Environment environment, bool debug, string senderId) =>
 		Console.WriteLine($"GrowthPush: Initialize {applicationId} {environment} debug={debug} sender={senderId}");
 	public static void TrackEvent(string name) => Console.WriteLine("GrowthPush: TrackEvent " + name);

@@ -169,7 +169,6 @@ namespace UnityEngine
 			}
 			set => rotation = System.Numerics.Quaternion.CreateFromYawPitchRoll(value.y * Rad, value.x * Rad, value.z * Rad);
 		}
-		public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 		static float Deg(float r) => (r / Rad + 360f) % 360f;
 
 		public Vector3 up
@@ -228,7 +227,6 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 	}
 
 	public struct Color
@@ -370,7 +368,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch
 	{
