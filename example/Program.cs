@@ -24,6 +24,18 @@ void Talk()
 {
 	foreach (var line in Scenes.Talk()) Console.WriteLine("「" + line + "」");
 }
+void Stage()
+{
+	Show("stage: " + SceneManager.GetActiveScene().name);
+	Engine.Run(2f);
+	Talk();
+}
+void Menu(string item)
+{
+	Console.WriteLine("menu: " + item);
+	Scenes.Ui.SendMessage("menuContents", item);
+	Engine.Run(2f);
+}
 
 Show("title");
 Engine.Load("title");
@@ -43,24 +55,15 @@ Engine.Run(4f);
 Talk();
 Engine.Run(2f);
 
-Show("stage: " + SceneManager.GetActiveScene().name);
-Engine.Run(2f);
-Talk();
+Stage();
 Console.WriteLine("tap the flower");
 Scenes.Up.SendMessage("onScreen", "flower");
 Console.WriteLine("take the flower");
 Scenes.Manager.SendMessage("flowerget", "flower_up");
 Engine.Run(2f);
 Console.WriteLine("st1 saved: " + PlayerPrefs.GetString("st1"));
-Console.WriteLine("menu: next");
-Scenes.Ui.SendMessage("menuContents", "next");
-Engine.Run(2f);
-
-Show("stage: " + SceneManager.GetActiveScene().name);
-Engine.Run(2f);
-Talk();
-Console.WriteLine("menu: home");
-Scenes.Ui.SendMessage("menuContents", "home");
+Menu("next");
+Stage();
+Menu("home");
 Show(SceneManager.GetActiveScene().name);
-Engine.Run(2f);
 Flowers();

@@ -233,7 +233,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white => new Color(1, 1, 1, 1);
+		internal static Color white => new Color(1, 1, 1, 1);
 	}
 
 	public static class Mathf
@@ -256,7 +256,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogError(object message) => Console.WriteLine("Error: " + message);
+		internal static void LogError(object message) => Console.WriteLine("Error: " + message);
 	}
 
 	public static class PlayerPrefs

@@ -16,6 +16,5 @@ public class tk2dButton : MonoBehaviour { }
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	public bool Playing;
-	public void Play() => Playing = true;
+	public void Play() { }
 }

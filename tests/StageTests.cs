@@ -16,6 +16,15 @@ public class StageTests : Play
 	static bool On(GameObject o) => o.GetComponent<BoxCollider>().enabled;
 	static void Stage(string message, object value = null) => Send(Scenes.Manager, message, value);
 
+	// types into the keyboard that the button opens and closes it, as a person would
+	static void Type(string box, string text)
+	{
+		Stage("onKeyborad", box);
+		TouchScreenKeyboard.current.text = text;
+		TouchScreenKeyboard.current.done = true;
+		Engine.Frame();
+	}
+
 	// opens the item's close-up, takes the item and selects it in the item box
 	static void Take(string item)
 	{
@@ -116,13 +125,6 @@ public class StageTests : Play
 			s.diaryFadeSprite = Sprite("diaryFade");
 			s.diaryUp = Scenes.Close("diary");
 		});
-		void Type(string box, string text)
-		{
-			Stage("onKeyborad", box);
-			TouchScreenKeyboard.current.text = text;
-			TouchScreenKeyboard.current.done = true;
-			Engine.Frame();
-		}
 		Take("hooking");
 		Stage("pullScreen");
 		Assert.True(s.screen.GetComponent<Renderer>().enabled && s.screen_fomula.GetComponent<Renderer>().enabled);
@@ -196,10 +198,7 @@ public class StageTests : Play
 		Stage("openNote");
 		Assert.True(s.noteOpen.activeSelf && !s.noteClose.activeSelf);
 		foreach (var name in new[] { "エリカ", "えりか" }) {
-			Stage("onKeyborad", "note");
-			TouchScreenKeyboard.current.text = name;
-			TouchScreenKeyboard.current.done = true;
-			Engine.Frame();
+			Type("note", name);
 			Assert.Equal(name == "えりか", !On(s.note));
 		}
 		Assert.Equal(320f, s.hospital_up.transform.position.x);
