@@ -30,10 +30,11 @@ void Stage()
 	Engine.Run(2f);
 	Talk();
 }
-void Menu(string item)
+// the in-game menu reaches the stage through the ui; the clear popup (the ui is off by then) reaches it directly
+void Menu(GameObject to, string item)
 {
 	Console.WriteLine("menu: " + item);
-	Scenes.Ui.SendMessage("menuContents", item);
+	to.SendMessage("menuContents", item);
 	Engine.Run(2f);
 }
 
@@ -62,8 +63,8 @@ Console.WriteLine("take the flower");
 Scenes.Manager.SendMessage("flowerget", "flower_up");
 Engine.Run(2f);
 Console.WriteLine("st1 saved: " + PlayerPrefs.GetString("st1"));
-Menu("next");
+Menu(Scenes.Manager, "next");
 Stage();
-Menu("home");
+Menu(Scenes.Ui, "home");
 Show(SceneManager.GetActiveScene().name);
 Flowers();

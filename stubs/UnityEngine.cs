@@ -129,9 +129,11 @@ namespace UnityEngine
 		public void SendMessage(string methodName) => Send(methodName, null, false, true);
 		public void SendMessage(string methodName, object value) => Send(methodName, value, true, true);
 
-		// Unity: every MonoBehaviour of the object that has the method gets the call; none is an error
+		// Unity: every MonoBehaviour of the object that has the method gets the call; none is an error;
+		// a switched-off object gets nothing
 		internal void Send(string methodName, object value, bool hasValue, bool requireReceiver)
 		{
+			if (!activeSelf) return;
 			bool received = false;
 			foreach (var b in components.OfType<MonoBehaviour>().ToList())
 				received |= b.Call(methodName, value, hasValue);
