@@ -61,6 +61,7 @@ public static class Scenes
 		t.seleceCollider = Obj("selectCircle", 100, 100, 0, typeof(BoxCollider), typeof(tk2dSprite)).GetComponent<BoxCollider>();
 		t.seleceSprite = t.seleceCollider.GetComponent<tk2dSprite>();
 		t.seleceCollider.enabled = false;
+		t.seleceSprite.color = new Color(0.3f, 0.3f, 0.3f, 1f);
 		t.clear = new MeshRenderer[10];
 		t.flowerCollider = new BoxCollider[10];
 		t.flowerSprite = new tk2dSprite[10];
@@ -70,7 +71,7 @@ public static class Scenes
 			t.flowerCollider[i] = Obj("st" + (i + 1), 60 * i, 200, 0, typeof(BoxCollider), typeof(tk2dSprite)).GetComponent<BoxCollider>();
 			t.flowerCollider[i].enabled = i == 0;
 			t.flowerSprite[i] = t.flowerCollider[i].GetComponent<tk2dSprite>();
-			t.flowerSprite[i].color = new Color(0.3f, 0.3f, 0.3f, 1f);
+			if (i > 0) t.flowerSprite[i].color = new Color(0.3f, 0.3f, 0.3f, 1f);	// stage 1 is always open
 		}
 	}
 
@@ -82,6 +83,8 @@ public static class Scenes
 		s.stageManager = Manager;
 		s.selifCloseBtn = Off(Obj("selifclose", 560, 100, -10, typeof(BoxCollider), typeof(tk2dSprite)));
 		s.closeBtnSprite = s.selifCloseBtn.GetComponent<tk2dSprite>();
+		s.closeBtnSprite.color = new Color(1f, 1f, 1f, 0.5f);	// off until a segment's end (closeBtnOn)
+		s.selifCloseBtn.GetComponent<BoxCollider>().enabled = false;
 		s.selifNextBtn = Obj("selifnext", 320, 100, -10, typeof(Button)).GetComponent<Button>();
 		s.faces = new GameObject[3];
 		s.faceLooks = new Image[3];
@@ -172,7 +175,7 @@ public static class Scenes
 		up.stagemanager = Manager;
 		up.ui = Ui;
 		up.bg = Obj("upbg", 2600, 550, -8);
-		up.closebtn = Off(Obj("close", 560, 800, -9));
+		up.closebtn = Off(Obj("close", 560, 800, -9, typeof(BoxCollider)));
 
 		Items = Obj("itemmanager");
 		var it = Items.AddComponent<itemmanager>();

@@ -18,7 +18,7 @@ public class SceneTests : Play
 		PlayerPrefs.SetString("st3", "clear");
 		var t = Load<titlemanager>("title");
 		Assert.True(t.seleceCollider.enabled);
-		Assert.Equal(1f, t.seleceSprite.color.a);
+		Assert.Equal(new Color(1f, 1f, 1f, 1f), t.seleceSprite.color);
 		Assert.Equal(new[] { true, true, false, true, false }, System.Array.ConvertAll(t.flowerCollider[..5], c => c.enabled));
 		Assert.Equal(new[] { true, false, true, false }, System.Array.ConvertAll(t.clear[..4], c => c.enabled));
 

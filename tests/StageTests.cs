@@ -360,7 +360,7 @@ public class StageTests : Play
 			(s.cBox, s.oBox, s.brc) = (Obj("cBox"), Scenes.Off(Obj("oBox")), new[] { Obj("brc1"), Scenes.Off(Obj("brc2")), Scenes.Off(Obj("brc3")) });
 			s.obc = new[] { Btn("obc1"), Btn("obc2", false) };
 			s.bear = Scenes.Close("bear");
-			s.closebtn = Btn("closebtn");
+			s.closebtn = Scenes.Up.GetComponent<upscreen>().closebtn;
 			s.tresureBear = Obj("tresureBear", typeof(MeshRenderer), typeof(tk2dButton));
 			s.btext = Btns("btext", 7);
 			(s.bTextStae, s.correctText) = (new[] { 1, 1, 1, 1, 1, 1, 10 }, new[] { 2f, 1, 1, 1, 1, 1, 1 });
