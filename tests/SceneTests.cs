@@ -91,6 +91,16 @@ public class SceneTests : Play
 		Assert.Equal("おすすめのアプリを見てね！", selif.selif.text);
 		Assert.Contains("showGoodAd", Printed(() => Send(Scenes.Selif, "selifClose")));
 		Assert.DoesNotContain("showGoodAd", Printed(() => { Send(Scenes.Selif, "commonSelif", "hooking"); Send(Scenes.Selif, "selifClose"); }));
+
+		// a talk file saved with a final newline still ends on its last line
+		var talk = Path.Combine(System.AppContext.BaseDirectory, "Resources/himawari/talk/st2.txt");
+		var text = File.ReadAllText(talk);
+		File.WriteAllText(talk, text + "\n");
+		try {
+			Load<stagemanager>("st2");
+			Engine.Run(1.5f);
+			Assert.Equal(new[] { Line("st2", 0), Line("st2", 1) }, Scenes.Talk());
+		} finally { File.WriteAllText(talk, text); }
 	}
 
 	[Fact]

@@ -37,7 +37,7 @@ public class selifmanager : MonoBehaviour {
 		}
 
 		string ssv = Resources.Load ("himawari/talk/" + SceneManager.GetActiveScene().name).ToString();
-		string[] stream = ssv.Split ("\n" [0]);
+		string[] stream = ssv.TrimEnd ().Split ("\n" [0]);
 		for(int i=0; i < stream.Length; i++) {
 			string[] ssvSplit = new string[stream.Length];
 			ssvSplit = stream[i].Split (","[0]);
