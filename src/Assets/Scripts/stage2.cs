@@ -78,7 +78,7 @@ public class stage2 : MonoBehaviour
 
     void clockAnimation()
     {
-        if (shortArmPos > 360f)
+        if (shortArmPos < 360f)
         {
             shortArmPos = shortArmPos + 30;
         }
