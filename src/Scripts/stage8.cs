@@ -57,6 +57,10 @@ public class stage8 : MonoBehaviour {
 		}
 	}
 	void bloomFade(int bloomNum){
+		//前の花のフェードを終わらせてから次の花に移る
+		if(planterFlowerSprite!=null){
+			Fade(1f);
+		}
 		planterFlowerUpSprite = planterFlowerUp[bloomNum].GetComponent<tk2dSprite>();
 		planterFlowerSprite = planterFlower[bloomNum].GetComponent<tk2dSprite>();
 		iTween.ValueTo(gameObject,iTween.Hash("from",0f,"to",1f,"time",0.6f,"onupdate","Fade"));
