@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class selifmanager : MonoBehaviour {
 	public GameObject stageManager;
 	public List<List<string>> seliflist = new List<List<string>>();
-	public Dictionary<string, List<string>> aaa = new Dictionary<string, List<string>>();
+	public Dictionary<string, List<string>> commonSeliflist = new Dictionary<string, List<string>>();
 	private string selifType;
 
 	public GameObject selifCloseBtn;
@@ -24,16 +24,16 @@ public class selifmanager : MonoBehaviour {
 	private bool adFlg;
 
 	void Awake () {
-		string ssvaaa = Resources.Load ("himawari/common/" + SceneManager.GetActiveScene().name).ToString();
-		string[] streamaaa = ssvaaa.Split ("\n" [0]);
-		for(int i=0; i < streamaaa.Length; i++) {
-			string[] ssvSplitaaa = new string[streamaaa.Length];
-			ssvSplitaaa = streamaaa[i].Split (","[0]);
-			List<string> listaaa = new List<string> ();
-			for (int j=1; j < ssvSplitaaa.Length; j++) {
-				listaaa.Add (ssvSplitaaa[j]);
+		string commonSsv = Resources.Load ("himawari/common/" + SceneManager.GetActiveScene().name).ToString();
+		string[] commonStream = commonSsv.Split ("\n" [0]);
+		for(int i=0; i < commonStream.Length; i++) {
+			string[] commonSsvSplit = new string[commonStream.Length];
+			commonSsvSplit = commonStream[i].Split (","[0]);
+			List<string> commonList = new List<string> ();
+			for (int j=1; j < commonSsvSplit.Length; j++) {
+				commonList.Add (commonSsvSplit[j]);
 			}
-			aaa.Add (ssvSplitaaa[0], listaaa);
+			commonSeliflist.Add (commonSsvSplit[0], commonList);
 		}
 
 		string ssv = Resources.Load ("himawari/talk/" + SceneManager.GetActiveScene().name).ToString();
@@ -63,10 +63,10 @@ public class selifmanager : MonoBehaviour {
 			}
 		}
 		selifCloseBtn.SetActive (true);
-		faces [int.Parse (aaa[name][0])].SetActive (true);
-		faceLooks [int.Parse (aaa[name][0])].sprite 
-			= Resources.Load<Sprite>("himawari/character/" + aaa[name][1]);
-		selif.text = aaa[name][2];
+		faces [int.Parse (commonSeliflist[name][0])].SetActive (true);
+		faceLooks [int.Parse (commonSeliflist[name][0])].sprite 
+			= Resources.Load<Sprite>("himawari/character/" + commonSeliflist[name][1]);
+		selif.text = commonSeliflist[name][2];
 		closeBtnOn ();
 	}
 
