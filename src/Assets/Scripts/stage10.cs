@@ -90,11 +90,7 @@ public class stage10 : MonoBehaviour {
             gymnasium_up.transform.position.z
             );
 
-        door2.transform.localPosition = new Vector3(
-            door2NPos.x, 
-            door2NPos.y,
-            door2NPos.z
-            );
+        door2.transform.localPosition = door2NPos;
     }
 
     private void talk()
@@ -354,8 +350,8 @@ public class stage10 : MonoBehaviour {
                     }
                 }
 
-                selectedBook.transform.localPosition = new Vector3(replacePos.x, replacePos.y, replacePos.z);
-                replacedBook.transform.localPosition = new Vector3(selectPos.x, selectPos.y, selectPos.z);
+                selectedBook.transform.localPosition = replacePos;
+                replacedBook.transform.localPosition = selectPos;
                 bSelectFlg = false;
 
                 correctBookCheck();

@@ -46,7 +46,7 @@ public class stage6 : MonoBehaviour {
 			boardMark.transform.localPosition = new Vector3(nBoardMarkPos.x, nBoardMarkPos.y,-81f);
 		}else{
 			boardMark.GetComponent<BoxCollider>().enabled = true;
-			boardMark.transform.localPosition = new Vector3(nBoardMarkPos.x, nBoardMarkPos.y,nBoardMarkPos.z);
+			boardMark.transform.localPosition = nBoardMarkPos;
 		}
 	}
 	

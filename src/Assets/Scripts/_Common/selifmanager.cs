@@ -27,8 +27,7 @@ public class selifmanager : MonoBehaviour {
 		string commonSsv = Resources.Load ("himawari/common/" + SceneManager.GetActiveScene().name).ToString();
 		string[] commonStream = commonSsv.Split ("\n" [0]);
 		for(int i=0; i < commonStream.Length; i++) {
-			string[] commonSsvSplit = new string[commonStream.Length];
-			commonSsvSplit = commonStream[i].Split (","[0]);
+			string[] commonSsvSplit = commonStream[i].Split (","[0]);
 			List<string> commonList = new List<string> ();
 			for (int j=1; j < commonSsvSplit.Length; j++) {
 				commonList.Add (commonSsvSplit[j]);
@@ -39,8 +38,7 @@ public class selifmanager : MonoBehaviour {
 		string ssv = Resources.Load ("himawari/talk/" + SceneManager.GetActiveScene().name).ToString();
 		string[] stream = ssv.TrimEnd ().Split ("\n" [0]);
 		for(int i=0; i < stream.Length; i++) {
-			string[] ssvSplit = new string[stream.Length];
-			ssvSplit = stream[i].Split (","[0]);
+			string[] ssvSplit = stream[i].Split (","[0]);
 			List<string> list = new List<string> ();
 			for (int j=0; j < ssvSplit.Length; j++) {
 				list.Add (ssvSplit[j]);
