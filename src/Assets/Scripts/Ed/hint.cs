@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.IO.Compression;
-using System.Security.Cryptography;
 using System.Collections.Generic;
 
 public class hint : MonoBehaviour {
