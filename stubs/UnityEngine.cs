@@ -155,11 +155,11 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 position;
-		public Vector3 localScale = new Vector3(1, 1, 1);
+		public Vector3 localScale = Vector3.one;
 		System.Numerics.Quaternion rotation = System.Numerics.Quaternion.Identity;
 		public Vector3 localPosition { get => position; set => position = value; }	// no hierarchy here
 
-		const float Rad = MathF.PI / 180f;
+		const float Rad = Mathf.Deg2Rad;
 		public Vector3 eulerAngles
 		{
 			get {
@@ -227,6 +227,8 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 	}
@@ -235,11 +237,12 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		internal static Color white => new Color(1, 1, 1, 1);
+		public static Color white => new Color(1, 1, 1, 1);
 	}
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = MathF.PI / 180f;
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 	}
 

@@ -6,7 +6,7 @@ public class tk2dSpriteCollectionData : Object { }
 public class tk2dSprite : MonoBehaviour
 {
 	public Color color = Color.white;
-	public Vector3 scale = new Vector3(1, 1, 1);
+	public Vector3 scale = Vector3.one;
 	public string spriteName;
 	public void SetSprite(string name) => spriteName = name;
 	public void SetSprite(tk2dSpriteCollectionData collection, string name) => spriteName = name;

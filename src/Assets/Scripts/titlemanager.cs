@@ -21,13 +21,13 @@ public class titlemanager : MonoBehaviour {
 
 	void Awake(){
 		if(PlayerPrefs.GetString("st1")=="clear"){
-			seleceSprite.color = new Color(1f,1f,1f,1f);
+			seleceSprite.color = Color.white;
 			seleceCollider.enabled = true;
 		}
 		for(int i=1; i<10; i++){
 			string step = "st"+i.ToString();
 			if(PlayerPrefs.GetString(step)=="clear"){
-				flowerSprite[i].color = new Color(1f,1f,1f,1f);
+				flowerSprite[i].color = Color.white;
 				flowerCollider[i].enabled = true;
 				clear[i-1].enabled = true;
 			}

@@ -313,10 +313,10 @@ public class viewcahnge : MonoBehaviour {
     }
     void corridorWall2Setactive(){
         bg_corridor_wall2.SetActive(true);
-        corridor.transform.localPosition = new Vector3(0f, 0f, 0f);
-        corridor.transform.localScale = new Vector3(1f, 1f, 1f);
+        corridor.transform.localPosition = Vector3.zero;
+        corridor.transform.localScale = Vector3.one;
         bg_corridor_wall2.transform.localPosition = new Vector3(-120f,65f,bg_corridor_wall2.transform.localPosition.z);
-        bg_corridor_wall2.transform.localScale = new Vector3(1f,1f,1f);
+        bg_corridor_wall2.transform.localScale = Vector3.one;
     }
 	void blurStart(){
         maincamerablur.enabled = true;

@@ -5,6 +5,6 @@ public class OrbitalRotation : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.RotateAround (transform.up, 0.017453292f * angularVelocity * Time.deltaTime);
+		transform.RotateAround (transform.up, Mathf.Deg2Rad * angularVelocity * Time.deltaTime);
 	}
 }
