@@ -435,7 +435,7 @@ public class stage10 : MonoBehaviour {
     IEnumerator clear()
     {
         yield return new WaitForSeconds(1.0f);
-        upscreen.SendMessage("offScreen", "jjj");
+        upscreen.SendMessage("offScreen", "close");
         moveGymnasium();
         talk();
     }

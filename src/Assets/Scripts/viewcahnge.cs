@@ -190,10 +190,10 @@ public class viewcahnge : MonoBehaviour {
                 break;
         }
     }
-    void corridorchange(string back)
+    void corridorchange(string direction)
     {
 		blurStart ();
-        switch (back)
+        switch (direction)
         {
             case "back_btn":
                 switch (CorridorView)
