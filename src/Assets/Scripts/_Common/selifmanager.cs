@@ -24,24 +24,24 @@ public class selifmanager : MonoBehaviour {
 	private bool adFlg;
 
 	void Awake () {
-		string commonSsv = Resources.Load ("himawari/common/" + SceneManager.GetActiveScene().name).ToString();
-		string[] commonStream = commonSsv.Split ("\n" [0]);
+		string commonCsv = Resources.Load ("himawari/common/" + SceneManager.GetActiveScene().name).ToString();
+		string[] commonStream = commonCsv.Split ("\n" [0]);
 		for(int i=0; i < commonStream.Length; i++) {
-			string[] commonSsvSplit = commonStream[i].Split (","[0]);
+			string[] commonCsvSplit = commonStream[i].Split (","[0]);
 			List<string> commonList = new List<string> ();
-			for (int j=1; j < commonSsvSplit.Length; j++) {
-				commonList.Add (commonSsvSplit[j]);
+			for (int j=1; j < commonCsvSplit.Length; j++) {
+				commonList.Add (commonCsvSplit[j]);
 			}
-			commonSeliflist.Add (commonSsvSplit[0], commonList);
+			commonSeliflist.Add (commonCsvSplit[0], commonList);
 		}
 
-		string ssv = Resources.Load ("himawari/talk/" + SceneManager.GetActiveScene().name).ToString();
-		string[] stream = ssv.TrimEnd ().Split ("\n" [0]);
+		string csv = Resources.Load ("himawari/talk/" + SceneManager.GetActiveScene().name).ToString();
+		string[] stream = csv.TrimEnd ().Split ("\n" [0]);
 		for(int i=0; i < stream.Length; i++) {
-			string[] ssvSplit = stream[i].Split (","[0]);
+			string[] csvSplit = stream[i].Split (","[0]);
 			List<string> list = new List<string> ();
-			for (int j=0; j < ssvSplit.Length; j++) {
-				list.Add (ssvSplit[j]);
+			for (int j=0; j < csvSplit.Length; j++) {
+				list.Add (csvSplit[j]);
 			}
 			seliflist.Add (list);
 		}
