@@ -474,9 +474,7 @@ public class stage10 : MonoBehaviour {
             case "talk":
                 talk();
                 break;
-            case "bbb":
-                break;
-            case "ccc":
+            case "common":
                 break;
             default:
                 break;

@@ -330,9 +330,7 @@ public class stage2 : MonoBehaviour
         {
             case "talk":
                 break;
-            case "bbb":
-                break;
-            case "ccc":
+            case "common":
                 break;
             default:
                 break;

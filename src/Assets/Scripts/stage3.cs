@@ -139,9 +139,7 @@ public class stage3 : MonoBehaviour {
         {
             case "talk":
                 break;
-            case "bbb":
-                break;
-            case "ccc":
+            case "common":
                 break;
             default:
                 break;

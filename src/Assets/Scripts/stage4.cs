@@ -244,9 +244,7 @@ public class stage4 : MonoBehaviour {
 					StartCoroutine("sisterMove");
 				}
 			break;
-			case "bbb":
-			break;
-			case "ccc":
+			case "common":
 			break;
 		}
 	}

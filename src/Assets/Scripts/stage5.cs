@@ -157,9 +157,7 @@ public class stage5 : MonoBehaviour {
 		switch(type){
 			case "talk":
 			break;
-			case "bbb":
-			break;
-			case "ccc":
+			case "common":
 			break;
 		}
 	}

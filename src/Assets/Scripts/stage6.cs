@@ -162,9 +162,7 @@ public class stage6 : MonoBehaviour {
 		switch(type){
 			case "talk":
 			break;
-			case "bbb":
-			break;
-			case "ccc":
+			case "common":
 			break;
 		}
 	}

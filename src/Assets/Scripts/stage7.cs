@@ -151,9 +151,7 @@ public class stage7 : MonoBehaviour {
 		switch(type){
 			case "talk":
 			break;
-			case "bbb":
-			break;
-			case "ccc":
+			case "common":
 			break;
 		}
 	}

@@ -190,10 +190,8 @@ public class stage8 : MonoBehaviour {
 		switch(type){
 			case "talk":
 				break;
-			case "bbb":
+			case "common":
 				break;
-			case "ccc":
-				break;	
 			}
 
 	}

@@ -289,10 +289,8 @@ public class stage9 : MonoBehaviour {
 		switch(type){
 			case "talk":
 				break;
-			case "bbb":
+			case "common":
 				break;
-			case "ccc":
-				break;	
 			}
 	}
 

@@ -85,9 +85,7 @@ public class edmanager : MonoBehaviour {
 			case "talk":
 				endrollOn ();
 				break;
-			case "bbb":
-				break;
-			case "ccc":
+			case "common":
 				break;
 			default :
 				break;

@@ -63,9 +63,7 @@ public class opmanager : MonoBehaviour {
 			case "talk":
 				StageStart();
 				break;
-			case "bbb":
-				break;
-			case "ccc":
+			case "common":
 				break;
 			default :
 				break;

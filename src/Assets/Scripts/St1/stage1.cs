@@ -22,9 +22,7 @@ public class stage1 : MonoBehaviour {
 		switch (type) {
 			case "talk":
 				break;
-			case "bbb":
-				break;
-			case "ccc":
+			case "common":
 				break;
 			default :
 				break;
