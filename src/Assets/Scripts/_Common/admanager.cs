@@ -36,8 +36,6 @@ public class admanager : MonoBehaviour
 	private void MovieRewardCallback (ArrayList vars)
 	{
 		int finishCode = (int)vars [0];
-		string moveADFID = (string)vars [1];
-		string rewardItemName = (string)vars [2];
 		
 		AdfurikunMovieRewardUtility.ADF_MovieStatus status = (AdfurikunMovieRewardUtility.ADF_MovieStatus)finishCode;
 		switch (status) {
